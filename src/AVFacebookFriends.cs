@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no state or members; constructing it does nothing.
+/// </summary>
+public class AVFacebookFriends
+{
+
+    public AVFacebookFriends()
+    {
+
+    }
+
+}

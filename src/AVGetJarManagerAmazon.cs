@@ -1,0 +1,6 @@
+public class AVGetJarManagerAmazon : AVGetJarManager
+{
+	public override void MakePurchase(int index)
+	{
+	}
+}

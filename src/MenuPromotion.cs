@@ -62,7 +62,7 @@ public class MenuPromotion : IMenu
 
             if (menuCostume.Characters.IsCharacterLocked(data.characterName))
             {
-                if (NMenuManager.Manager.CanSpendAmountAndPurchase(menuCostume.Characters.GetPriceForPrefab(data.characterName)) == eSpendResult.Success)
+                if (NMenuManager.Manager.CanSpendAmountAndPurchase(menuCostume.Characters.GetPriceForPrefab(data.characterName)) == SpendType.Succeeded)
                 {
                     Flurry.TrackEvent("PromotionBuyCoinPressed");
                     GoogleAnalytics.TrackEvent(GoogleAnalytics.CATEGORY_COSTUMESCREEN, "Promotion Costume", "Promo");

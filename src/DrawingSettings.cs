@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales the OnGUI screens from the design size to the device's screen.
+/// </summary>
+public static class DrawingSettings
+{
+	public const float DesignWidth = 960f;
+	public const float DesignHeight = 640f;
+
+	public static float WidthMultiplier = 1f;
+	public static float HeightMultiplier = 1f;
+
+	public static Texture2D FadeTexture = new Texture2D(1, 1);
+
+	public static void DetectDimensions()
+	{
+		WidthMultiplier = Screen.width / DesignWidth;
+		HeightMultiplier = Screen.height / DesignHeight;
+	}
+}

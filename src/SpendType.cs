@@ -1,0 +1,8 @@
+/// <summary>
+/// What NMenuManager.CanSpendAmountAndPurchase did.
+/// </summary>
+public enum SpendType
+{
+	Succeeded,
+	NotEnoughCoins
+}

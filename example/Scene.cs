@@ -19,6 +19,8 @@ public class Scene
 	public MenuAchievements AchievementsMenu;
 	public MenuPromotion PromotionMenu;
 	public BarbarianInfoPanel EasterBunnyInfoMenu;
+	public MenuMysteryBox MysteryBoxMenu;
+	public MenuOfferWall OfferWallMenu;
 
 	readonly List<GameObject> m_Roots = new List<GameObject>();
 
@@ -97,6 +99,8 @@ public class Scene
 		Link(ref Manager.MoreCoinsMenu, Menu<IMenu>("MoreCoinsMenu"));
 		Link(ref Manager.TempleRun, Add<csTempleRun>("TempleRun"));
 		Link(ref CostumeMenu.footballMenu, Manager.FootballMenu);
+		MysteryBoxMenu = BuildMysteryBoxMenu();
+		OfferWallMenu = BuildOfferWallMenu();
 		Manager.MissionTabs.transform.parent = MissionsMenu.Panel.transform;
 	}
 
@@ -186,5 +190,52 @@ public class Scene
 		menu.costumeID = (int)GranRunCharacters.CharacterNames.Panda;
 		menu.isSpecialEnabled = true;
 		return menu;
+	}
+
+	MenuMysteryBox BuildMysteryBoxMenu()
+	{
+		MenuMysteryBox menu = Menu<MenuMysteryBox>("MysteryBoxMenu");
+		Under(menu.ScaleParent, menu.ballObject, menu.tokenButton, menu.popupScreen.transform);
+		Under(menu.popupScreen, menu.rewardLabel, menu.collectableLabel, menu.sparkle, menu.closeScreen);
+		foreach (string clip in new[] { "Play", "FastPlay", "Idle" }) menu.ballObject.AddClip(new AnimationClip(), clip);
+		menu.rewardObject = new GameObject[8];
+		for (int i = 0; i < menu.rewardObject.Length; i++) menu.rewardObject[i] = Child(menu.popupScreen, ((MenuMysteryBox.RewardType)i).ToString() + "Reward");
+		menu.characterTokenObjects = new GameObject[MenuMysteryBox.characterTypes.Length];
+		for (int i = 0; i < menu.characterTokenObjects.Length; i++) menu.characterTokenObjects[i] = Child(menu.popupScreen, MenuMysteryBox.characterTypes[i] + "Token");
+		return menu;
+	}
+
+	MenuOfferWall BuildOfferWallMenu()
+	{
+		MenuOfferWall menu = Menu<MenuOfferWall>("OfferWallMenu");
+		Under(menu.ButtonParentObject, menu.BackButton);
+		Under(menu.ScrollAnimatorParent, menu.ScrollPanel.transform);
+		Under(menu.ScrollPanel, menu.ScrollTable);
+		menu.ScrollPanel.AddComponent<UIPanel>();
+		menu.ScrollPanel.AddComponent<UIDraggablePanel>();
+		GameObject prefabs = Child(menu.gameObject, "Prefabs");
+		prefabs.SetActive(false);
+		menu.CoinOfferTilePrefab = OfferTile(prefabs, "CoinOfferTile");
+		menu.GemOfferTilePrefab = OfferTile(prefabs, "GemOfferTile");
+		menu.RandomOfferTilePrefab = OfferTile(prefabs, "RandomOfferTile");
+		return menu;
+	}
+
+	/// <summary>An offer tile prefab: kept under an inactive holder, as a prefab is not in the scene.</summary>
+	static GameObject OfferTile(GameObject holder, string name)
+	{
+		GameObject tile = Child(holder, name);
+		OfferWallSlot slot = tile.AddComponent<OfferWallSlot>();
+		tile.AddComponent<ButtonEventHandler>();
+		slot.IconHolder.AddComponent<UITexture>();
+		slot.IconHolder.SetActive(false);
+		return tile;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 }

@@ -11,12 +11,16 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
+	/// <summary>The offer-wall server stand-in, which the offer wall's requests are sent to.</summary>
+	protected static readonly OfferWallServer Server = OfferWallServer.Start();
+
 	protected readonly string PrefsFolder = Path.Combine(Path.GetTempPath(), "menus-test-" + Guid.NewGuid().ToString("N"));
 	protected Driver Driver;
 
 	protected SceneTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", PrefsFolder);
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com=" + Server.BaseUrl);
 		AVMsgBox.Clear();
 		AVApplication.Touchscreen = true;
 		AVAndroidInterface.Online = true;

@@ -30,6 +30,7 @@ public abstract class SceneTest : IDisposable
 		AVFacebookUnity.Instance.PageLiked = false;
 		AVInAppUnity.Football7DaysPurchase.OnBought = null;
 		GameConstants.CompileForAmazonAppStore = false;
+		GameData.Playing = false;
 		SaleManager.SaleDays = new[] { DayOfWeek.Saturday, DayOfWeek.Sunday };
 		Engine.Reset();
 	}

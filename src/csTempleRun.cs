@@ -13,7 +13,6 @@ public class csTempleRun : MonoBehaviour
 		GameData.CoinsToSpend = PlayerData.Coins;
 		GameData.GemsToSpend = PlayerData.Gems;
 		GameData.Playing = true;
-		PlayerData.NumTimesPlayed++;
 		Debug.Log("New run started");
 	}
 }

@@ -49,9 +49,6 @@ public class UITable : MonoBehaviour
 		int y = 0;
 		foreach (Transform t in NGUITools.ActiveChildren(transform, sorted)) t.localPosition = new Vector3(0f, -rowHeight * y++, t.localPosition.z);
 	}
-
-	/// <summary>The laid-out children, top first (not an NGUI member).</summary>
-	public List<Transform> Rows { get { return NGUITools.ActiveChildren(transform, sorted); } }
 }
 
 public class UIDraggablePanel : MonoBehaviour

@@ -1,17 +1,14 @@
 // Stand-ins for NGUI 2's widgets: UIWidget, UILabel, UISprite, UITexture, UIPanel and
-// UIImageButton. They keep their text, sprite, colour and alpha; nothing is drawn.
+// UIImageButton. They keep their text, sprite and alpha; nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	[SerializeField] Color mColor = Color.white;
-	public int depth;
+	[SerializeField] float mAlpha = 1f;
 
-	public Color color { get { return mColor; } set { mColor = value; } }
-	public float alpha { get { return mColor.a; } set { mColor.a = value; } }
+	public float alpha { get { return mAlpha; } set { mAlpha = value; } }
 	/// <summary>The widget's size before its transform's scale.</summary>
 	public virtual Vector2 relativeSize { get { return Vector2.one; } }
-	public void MarkAsChanged() { }
 }
 
 public class UILabel : UIWidget

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		/// <summary>The clip last played, or null.</summary>
 		public string playing { get; private set; }
-		public bool isPlaying { get { return playing != null; } }
 
 		public AnimationState this[string name] { get { m_States.TryGetValue(name, out AnimationState s); return s; } }
 
@@ -30,8 +29,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool IsPlaying(string name) { return playing == name; }
-		public void Stop() { playing = null; }
 	}
 
 	public class Animator : Behaviour
@@ -43,12 +40,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1f;
-		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 }

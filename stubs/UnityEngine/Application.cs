@@ -1,19 +1,12 @@
-// Stand-in for Unity's Application: an Android player; OpenURL and Quit are logged and kept.
+// Stand-in for Unity's Application: OpenURL and Quit are logged and kept.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-
 	public static class Application
 	{
 		public static readonly List<string> OpenedURLs = new List<string>();
 		public static bool HasQuit { get; private set; }
-
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
 
 		public static void OpenURL(string url)
 		{

@@ -17,12 +17,8 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(string.Empty, message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write("warning: ", message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("error: ", message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { Write("exception: ", e); }
 		public static void Break() { Write("break: ", "Debug.Break (the editor would pause)"); }
 	}
 }

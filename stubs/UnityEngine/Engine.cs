@@ -20,8 +20,6 @@ namespace UnityEngine
 		{
 			public float Time;
 			public Action Action;
-			public object Owner;
-			public string Name;
 		}
 
 		/// <summary>Forgets the whole scene and restarts the clock, input and saved-data cache.</summary>
@@ -120,15 +118,15 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static object Invoke(object target, string name, object value)
+		internal static object Invoke(object target, string name)
 		{
-			MethodInfo m = FindMethod(target.GetType(), name, value == null ? 0 : 1);
+			MethodInfo m = FindMethod(target.GetType(), name, 0);
 			if (m == null)
 			{
 				Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + name + " couldn't be called.");
 				return null;
 			}
-			return Call(target, m, value == null ? null : new[] { value });
+			return Call(target, m, null);
 		}
 
 		static object Call(object target, MethodInfo m, object[] args)
@@ -198,30 +196,19 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
 				if (!ReferenceEquals(c.m_Owner, owner)) continue;
-				if (methodName != null && !c.m_Routine.GetType().Name.Contains("<" + methodName + ">")) continue;
 				c.m_Done = true;
 				s_Coroutines.Remove(c);
 			}
 		}
 
-		internal static void Schedule(float time, Action action, object owner = null, string name = null)
+		internal static void Schedule(float time, Action action)
 		{
-			s_Scheduled.Add(new Scheduled { Time = time, Action = action, Owner = owner, Name = name });
-		}
-
-		internal static void CancelScheduled(object owner, string name)
-		{
-			s_Scheduled.RemoveAll(s => ReferenceEquals(s.Owner, owner) && (name == null || s.Name == name));
-		}
-
-		internal static bool IsScheduled(object owner, string name)
-		{
-			return s_Scheduled.Any(s => ReferenceEquals(s.Owner, owner) && s.Name == name);
+			s_Scheduled.Add(new Scheduled { Time = time, Action = action });
 		}
 
 		// --- the scene's wiring ----------------------------------------------------------------

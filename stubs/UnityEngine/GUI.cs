@@ -4,14 +4,11 @@ namespace UnityEngine
 {
 	public class GUIStyle
 	{
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { }
 	}
 
 	public static class GUI
 	{
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
 
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
@@ -25,7 +22,6 @@ namespace UnityEngine
 	{
 		public static int width = 800;
 		public static int height = 480;
-		public static float dpi = 240f;
 	}
 
 	public static class QualitySettings

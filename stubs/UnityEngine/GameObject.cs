@@ -13,9 +13,6 @@ namespace UnityEngine
 		bool m_ActiveSelf = true;
 		Transform m_Transform;
 
-		public string tag = "Untagged";
-		public int layer;
-
 		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] components)
@@ -35,7 +32,6 @@ namespace UnityEngine
 		{
 			get { return !m_Destroyed && m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -99,13 +95,9 @@ namespace UnityEngine
 			return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
 		}
 
-		public Component GetComponent(string type) { return m_Components.FirstOrDefault(c => c.GetType().Name == type); }
-
 		public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -121,7 +113,6 @@ namespace UnityEngine
 			foreach (Transform child in go.m_Transform.Children) Collect(child.gameObject, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -140,12 +131,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in m_Transform.Children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, options);
-		}
-
 		/// <summary>The first active object with this name, as Unity's GameObject.Find.</summary>
 		public static GameObject Find(string name)
 		{
@@ -159,9 +144,6 @@ namespace UnityEngine
 			copy.transform.parent = parent;
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localScale = transform.localScale;
-			copy.transform.localRotation = transform.localRotation;
-			copy.tag = tag;
-			copy.layer = layer;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			CloneInto(copy, map);
 			foreach (KeyValuePair<Object, Object> pair in map) Engine.RemapFields(pair.Value, map);
@@ -190,7 +172,6 @@ namespace UnityEngine
 				cg.transform.parent = copy.transform;
 				cg.transform.localPosition = child.localPosition;
 				cg.transform.localScale = child.localScale;
-				cg.transform.localRotation = child.localRotation;
 				child.gameObject.CloneInto(cg, map);
 			}
 		}

@@ -1,36 +1,29 @@
-// Stand-in for Unity's Input: keys and the mouse (one touch), fed by the example or a test
-// through the Press/Move members below, read by the game for one frame.
+// Stand-in for Unity's Input: key presses and the mouse (one touch), fed by the example or a test
+// through PressKey and the Mouse members below, read by the game for one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
-		static bool s_MouseDown, s_MouseHeld, s_MouseUp;
+		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+		static bool s_MouseDown, s_MouseUp;
 
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount { get { return 0; } }
-		public static bool multiTouchEnabled { get; set; }
 
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
-		/// <summary>A key pressed and released: down for the next frame, up for the one after.</summary>
-		public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); }
+		/// <summary>A key pressed: down for the next frame.</summary>
+		public static void PressKey(KeyCode key) { s_Down.Add(key); }
 
-		public static void MouseDown(Vector3 position) { mousePosition = position; s_MouseDown = true; s_MouseHeld = true; }
+		public static void MouseDown(Vector3 position) { mousePosition = position; s_MouseDown = true; }
 		public static void MouseMove(Vector3 position) { mousePosition = position; }
-		public static void MouseUp(Vector3 position) { mousePosition = position; s_MouseUp = true; s_MouseHeld = false; }
+		public static void MouseUp(Vector3 position) { mousePosition = position; s_MouseUp = true; }
 
 		internal static void EndFrame()
 		{
-			s_Up.Clear();
-			foreach (KeyCode k in s_Down) { s_Held.Remove(k); s_Up.Add(k); }
 			s_Down.Clear();
 			s_MouseDown = false;
 			s_MouseUp = false;
@@ -38,8 +31,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			s_Down.Clear(); s_Held.Clear(); s_Up.Clear();
-			s_MouseDown = s_MouseHeld = s_MouseUp = false;
+			s_Down.Clear();
+			s_MouseDown = s_MouseUp = false;
 			mousePosition = Vector3.zero;
 		}
 	}

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started;
-		public bool useGUILayout = true;
 
 		internal void ActiveChanged(bool nowActive)
 		{
@@ -47,25 +46,12 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine((IEnumerator)Engine.Invoke(this, methodName, null));
-		}
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time)
 		{
-			Engine.Schedule(Time.time + time, delegate { if (this) Engine.Invoke(this, methodName, null); }, this, methodName);
+			Engine.Schedule(Time.time + time, delegate { if (this) Engine.Invoke(this, methodName); });
 		}
-
-		public void CancelInvoke() { Engine.CancelScheduled(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelScheduled(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsScheduled(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -89,7 +75,5 @@ namespace UnityEngine
 		internal bool m_Done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_Owner = owner; m_Routine = routine; }
-
-		internal void Stop() { m_Done = true; }
 	}
 }

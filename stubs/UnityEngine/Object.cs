@@ -1,8 +1,5 @@
 // Stand-in for Unity's UnityEngine.Object: names, Instantiate and Destroy. A destroyed object
 // compares equal to null, as in Unity.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Object
@@ -48,16 +45,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Instantiate(original);
-			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
-			if (go != null) { go.transform.position = position; go.transform.localRotation = rotation; }
-			return o;
-		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
 		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj)) return;
@@ -65,30 +52,6 @@ namespace UnityEngine
 			else if (obj is Transform t) t.gameObject.DestroyNow();
 			else if (obj is Component c) c.gameObject.RemoveComponent(c);
 			else obj.m_Destroyed = true;
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
-			if (t <= 0f) { Destroy(obj); return; }
-			Engine.Schedule(Time.time + t, delegate { Destroy(obj); });
-		}
-
-		public static void DestroyImmediate(Object obj) { Destroy(obj); }
-
-		public static void DontDestroyOnLoad(Object obj) { }
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in Engine.AllObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				if (type == typeof(GameObject)) return go;
-				Component c = go.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
 		}
 	}
 }

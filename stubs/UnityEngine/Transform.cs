@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform: parent and children, local and world position (scale and
-// offset only; rotation is kept but not applied), FindChild.
+// offset; no rotation), FindChild.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition = Vector3.zero;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent
 		{
@@ -28,10 +27,6 @@ namespace UnityEngine
 				if (before != after && gameObject.activeSelf) gameObject.HierarchyActiveChanged(after);
 			}
 		}
-
-		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-		public int childCount { get { return Children.Count; } }
-		public Transform GetChild(int index) { return Children[index]; }
 
 		public Vector3 lossyScale
 		{
@@ -49,10 +44,6 @@ namespace UnityEngine
 				localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 			}
 		}
-
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 
 		/// <summary>A direct child by name, or a path of names separated by '/'.</summary>
 		public Transform Find(string name)

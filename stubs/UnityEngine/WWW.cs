@@ -9,20 +9,10 @@ namespace UnityEngine
 {
 	public class WWWForm
 	{
-		readonly StringBuilder m_Data = new StringBuilder();
 		public Hashtable headers { get; } = new Hashtable();
-
-		public void AddField(string fieldName, string value)
-		{
-			if (m_Data.Length > 0) m_Data.Append('&');
-			m_Data.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value));
-			headers["Content-Type"] = "application/x-www-form-urlencoded";
-		}
-
-		public byte[] data { get { return Encoding.UTF8.GetBytes(m_Data.ToString()); } }
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -33,7 +23,6 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 
 		/// <summary>
 		/// The WWW_REDIRECT setting (environment variable) "FROM=TO" sends requests whose address
@@ -76,18 +65,6 @@ namespace UnityEngine
 			isDone = true;
 		}
 
-		public Texture2D texture
-		{
-			get
-			{
-				Texture2D t = new Texture2D(0, 0);
-				LoadImageIntoTexture(t);
-				return t;
-			}
-		}
-
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-
-		public void Dispose() { }
 	}
 }

@@ -14,18 +14,6 @@ namespace SimpleJSON
 			set { m_Items[key] = value ?? new JSONData(null); }
 		}
 
-		public override JSONNode this[int index]
-		{
-			get { return index >= 0 && index < m_Items.Count ? m_Items.GetAt(index).Value : new JSONLazy(null, null); }
-			set { if (index >= 0 && index < m_Items.Count) m_Items.SetAt(index, value ?? new JSONData(null)); }
-		}
-
-		public override int Count { get { return m_Items.Count; } }
-
-		public IEnumerable<string> Keys { get { return m_Items.Keys; } }
-
-		public void Add(string key, JSONNode value) { this[key] = value; }
-
 		internal override void WriteTo(Utf8JsonWriter writer)
 		{
 			writer.WriteStartObject();

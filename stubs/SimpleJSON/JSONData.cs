@@ -1,5 +1,4 @@
 // Stand-in for the SimpleJSON library's value node: a string, number, true/false or null.
-using System.Globalization;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -8,8 +7,8 @@ namespace SimpleJSON
 	{
 		public enum Kind { String, Number, Bool, Null }
 
-		string m_Value;
-		Kind m_Kind;
+		readonly string m_Value;
+		readonly Kind m_Kind;
 
 		public JSONData(string value) : this(value, value == null ? Kind.Null : Kind.String) { }
 
@@ -19,17 +18,7 @@ namespace SimpleJSON
 			m_Kind = kind;
 		}
 
-		public override string Value
-		{
-			get { return m_Value; }
-			set { m_Value = value; m_Kind = value == null ? Kind.Null : Kind.String; }
-		}
-
-		public override int AsInt
-		{
-			get { return base.AsInt; }
-			set { m_Value = value.ToString(CultureInfo.InvariantCulture); m_Kind = Kind.Number; }
-		}
+		public override string Value { get { return m_Value; } }
 
 		internal override void WriteTo(Utf8JsonWriter writer)
 		{

@@ -1,9 +1,10 @@
 // Stand-in for the SimpleJSON library's "lazy creator" node, returned for a missing key.
+using System.Globalization;
 using System.Text.Json;
 
 namespace SimpleJSON
 {
-	// Reads as null/0/false; setting a value on it adds that value to its parent object.
+	// Reads as null/0/false; setting AsInt on it adds that number to its parent object.
 	internal class JSONLazy : JSONNode
 	{
 		readonly JSONClass m_Parent;
@@ -15,23 +16,11 @@ namespace SimpleJSON
 			m_Key = key;
 		}
 
-		public override string Value { get { return null; } set { Set(new JSONData(value)); } }
+		public override string Value { get { return null; } }
 
 		public override int AsInt
 		{
-			get { return 0; }
-			set { JSONData data = new JSONData(null); data.AsInt = value; Set(data); }
-		}
-
-		public override JSONNode this[string key]
-		{
-			get { return new JSONLazy(null, key); }
-			set { JSONClass obj = new JSONClass(); obj[key] = value; Set(obj); }
-		}
-
-		void Set(JSONNode node)
-		{
-			if (m_Parent != null && m_Key != null) m_Parent[m_Key] = node;
+			set { if (m_Parent != null) m_Parent[m_Key] = new JSONData(value.ToString(CultureInfo.InvariantCulture), JSONData.Kind.Number); }
 		}
 
 		internal override void WriteTo(Utf8JsonWriter writer) { writer.WriteNullValue(); }

@@ -11,9 +11,7 @@ namespace SimpleJSON
 	{
 		// Reading a child of a node that has none gives a detached missing node (reads as null/0/false).
 		public virtual JSONNode this[string key] { get { return new JSONLazy(null, key); } set { } }
-		public virtual JSONNode this[int index] { get { return new JSONLazy(null, null); } set { } }
-		public virtual int Count { get { return 0; } }
-		public virtual string Value { get { return ""; } set { } }
+		public virtual string Value { get { return ""; } }
 
 		public virtual int AsInt
 		{
@@ -48,7 +46,7 @@ namespace SimpleJSON
 
 		public static implicit operator JSONNode(string s)
 		{
-			return new JSONData(s, s == null ? JSONData.Kind.Null : JSONData.Kind.String);
+			return new JSONData(s);
 		}
 
 		public static implicit operator string(JSONNode node)

@@ -25,6 +25,7 @@ public abstract class SceneTest : IDisposable
 		AVApplication.Touchscreen = true;
 		AVAndroidInterface.Online = true;
 		AVAndroidInterface.AppUtility.InstalledApps.Clear();
+		AVAndroidInterface.Advertising.DeviceId = Guid.NewGuid().ToString("N");
 		AVAdvertisingManager.Instance.VideoReady = false;
 		AVHouseAdManager.Manager.Slots.Clear();
 		AVFacebookUnity.Instance.PageLiked = false;

@@ -27,10 +27,13 @@ public static class AVAndroidInterface
 	/// <summary>The offer-wall SDK: it answers the game by SendMessage, as the native plug-in does.</summary>
 	public static class Advertising
 	{
+		/// <summary>The device's advertising id: the offer-wall server keeps what it owes under it.</summary>
+		public static string DeviceId = Guid.NewGuid().ToString("N");
+
 		public static void CreateNativeXSession(string appId, string objectName, string method)
 		{
 			OfferWallServer server = OfferWallServer.Current;
-			string session = server != null ? server.CreateSession() : string.Empty;
+			string session = server != null ? server.CreateSession(DeviceId) : string.Empty;
 			GameObject.Find(objectName).SendMessage(method, session);
 		}
 

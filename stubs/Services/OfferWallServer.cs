@@ -26,11 +26,14 @@ public class OfferWallServer : IDisposable
 	static readonly byte[] s_Icon = BuildIcon();
 
 	// Offers and Requests are guarded by locking the lists themselves (callers may do the same);
-	// balances by m_Lock.
+	// sessions and balances by m_Lock.
 	readonly object m_Lock = new object();
 	readonly HttpListener m_Listener;
 	readonly Thread m_Thread;
-	// Pending balance per session: currency -> amount, in the order first credited.
+	// The device each session was opened for.
+	readonly Dictionary<string, string> m_Devices = new Dictionary<string, string>();
+	// Pending balance per device, whichever session earned it: currency -> amount, in the order
+	// first credited.
 	readonly Dictionary<string, OrderedDictionary<string, int>> m_Balances = new Dictionary<string, OrderedDictionary<string, int>>();
 	volatile bool m_Stopped;
 
@@ -85,19 +88,22 @@ public class OfferWallServer : IDisposable
 		}
 	}
 
-	public string CreateSession()
+	public string CreateSession(string deviceId)
 	{
 		string id = Guid.NewGuid().ToString("N");
-		lock (m_Lock) m_Balances[id] = new OrderedDictionary<string, int>();
+		lock (m_Lock) m_Devices[id] = deviceId;
 		return id;
 	}
 
+	/// <summary>Credits the device of the session; an unknown session is not credited.</summary>
 	public void Credit(string sessionId, int amount, string currency)
 	{
 		lock (m_Lock)
 		{
+			string device;
+			if (sessionId == null || !m_Devices.TryGetValue(sessionId, out device)) return;
 			OrderedDictionary<string, int> balance;
-			if (!m_Balances.TryGetValue(sessionId, out balance)) m_Balances[sessionId] = balance = new OrderedDictionary<string, int>();
+			if (!m_Balances.TryGetValue(device, out balance)) m_Balances[device] = balance = new OrderedDictionary<string, int>();
 			int owed;
 			balance.TryGetValue(currency, out owed);
 			balance[currency] = owed + amount;
@@ -108,8 +114,9 @@ public class OfferWallServer : IDisposable
 	{
 		lock (m_Lock)
 		{
+			string device;
 			OrderedDictionary<string, int> balance;
-			if (sessionId == null || !m_Balances.TryGetValue(sessionId, out balance)) return null;
+			if (sessionId == null || !m_Devices.TryGetValue(sessionId, out device) || !m_Balances.TryGetValue(device, out balance)) return null;
 			while (balance.Count > 0)
 			{
 				KeyValuePair<string, int> owed = balance.GetAt(0);
@@ -239,7 +246,9 @@ public class OfferWallServer : IDisposable
 		lock (Offers)
 		{
 			found = Offers.Find(o => o.Id == offerId);
-			if (string.IsNullOrEmpty(sessionId)) message = "Session is not valid";
+			bool known;
+			lock (m_Lock) known = sessionId != null && m_Devices.ContainsKey(sessionId);
+			if (!known) message = "Session is not valid";
 			else if (found == null || !found.Available) message = "Offer is no longer available";
 			else Credit(sessionId, found.Payout, found.Currency);
 		}

@@ -270,7 +270,7 @@ public class MenuOfferWall : IMenu
                 amnt = slot.Currencies[0].DevicePayoutAmount;
             }
 
-            OfferWallSlot item = CreateOfferButton(slot.DisplayName, slot.MessageBoxDescription, null, OfferWallSlot.eRewardType.Coins, amnt, (button) =>
+            OfferWallSlot item = CreateOfferButton(slot.DisplayName, slot.MessageBoxDescription, null, coins ? OfferWallSlot.eRewardType.Coins : OfferWallSlot.eRewardType.Gems, amnt, (button) =>
             {
                 OfferWallNativeX.Instance.FeaturedOfferClicked(slot);
             }, 9, slot.SmallIconTexture);

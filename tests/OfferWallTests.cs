@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,16 +14,22 @@ public class OfferWallTests : SceneTest
 
 	MenuOfferWall Wall { get { return Scene.OfferWallMenu; } }
 
+	/// <summary>The table's rows top first, as UITable lays them out.</summary>
+	List<Transform> Rows()
+	{
+		return Wall.ScrollTable.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).OrderBy(t => t.name, StringComparer.Ordinal).ToList();
+	}
+
 	/// <summary>The wall's tiles top first, each as "info amount".</summary>
 	string[] Tiles()
 	{
-		return Wall.ScrollTable.Rows.Select(t => t.GetComponent<OfferWallSlot>()).Select(s => s.lbl_Info.text + " " + s.lbl_RewardAmount.text).ToArray();
+		return Rows().Select(t => t.GetComponent<OfferWallSlot>()).Select(s => s.lbl_Info.text + " " + s.lbl_RewardAmount.text).ToArray();
 	}
 
 	/// <summary>The tile object whose info is this, to tap.</summary>
 	string Tile(string info)
 	{
-		return Wall.ScrollTable.Rows.First(t => t.GetComponent<OfferWallSlot>().lbl_Info.text == info).name;
+		return Rows().First(t => t.GetComponent<OfferWallSlot>().lbl_Info.text == info).name;
 	}
 
 	void Open()
@@ -61,7 +68,7 @@ public class OfferWallTests : SceneTest
 
 		string[] expected = { "Get it 200", "No reward set 50", share, "Follow Us! 1,000", "Like us on Facebook 1,000", "Install and open the game 250", "Get a random reward! FREE" };
 		Assert.Equal(expected.Where(t => t != null), Tiles());
-		OfferWallSlot featured = Wall.ScrollTable.Rows[expected.Count(t => t != null) - 2].GetComponent<OfferWallSlot>();
+		OfferWallSlot featured = Rows()[expected.Count(t => t != null) - 2].GetComponent<OfferWallSlot>();
 		Assert.Equal(OfferWallSlot.eRewardType.Gems, featured.RewardType);
 		Assert.Equal(4, featured.IconHolder.GetComponent<UITexture>().mainTexture.width);
 	}

@@ -21,33 +21,24 @@ public class UIGrid : MonoBehaviour
 	}
 
 	/// <summary>Places the active children in one row, cellWidth apart, in name order.</summary>
-	public void Reposition()
+	public virtual void Reposition()
 	{
-		int x = 0;
-		foreach (Transform t in NGUITools.ActiveChildren(transform, sorted)) t.localPosition = new Vector3(cellWidth * x++, 0f, t.localPosition.z);
+		Lay(new Vector3(cellWidth, 0f, 0f));
+	}
+
+	protected void Lay(Vector3 step)
+	{
+		int i = 0;
+		foreach (Transform t in NGUITools.ActiveChildren(transform, sorted)) t.localPosition = new Vector3(step.x * i, step.y * i++, t.localPosition.z);
 	}
 }
 
-public class UITable : MonoBehaviour
+/// <summary>Lays its rows out like a grid, stacked downwards cellHeight apart.</summary>
+public class UITable : UIGrid
 {
-	public float rowHeight = 100f;
-	public bool sorted = true;
-	public bool repositionNow;
-
-	void LateUpdate()
+	public override void Reposition()
 	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
-
-	/// <summary>Stacks the active children downwards in name order.</summary>
-	public void Reposition()
-	{
-		int y = 0;
-		foreach (Transform t in NGUITools.ActiveChildren(transform, sorted)) t.localPosition = new Vector3(0f, -rowHeight * y++, t.localPosition.z);
+		Lay(new Vector3(0f, -cellHeight, 0f));
 	}
 }
 

@@ -11,18 +11,19 @@ using UnityEngine;
 public class Scene
 {
 	public NMenuManager Manager;
-	public GranRunCharacters Characters;
 	public DayPromoData FootballDaysData;
-	public MenuMain MainMenu;
-	public MenuCostume CostumeMenu;
-	public MenuMissions MissionsMenu;
-	public MenuAchievements AchievementsMenu;
-	public MenuPromotion PromotionMenu;
-	public BarbarianInfoPanel EasterBunnyInfoMenu;
 	public MenuMysteryBox MysteryBoxMenu;
 	public MenuOfferWall OfferWallMenu;
 
 	readonly List<GameObject> m_Roots = new List<GameObject>();
+
+	public MenuMain MainMenu { get { return Manager.MainMenu; } }
+	public MenuCostume CostumeMenu { get { return Manager.CostumeMenu; } }
+	public GranRunCharacters Characters { get { return CostumeMenu.Characters; } }
+	public MenuMissions MissionsMenu { get { return Manager.MissionsMenu; } }
+	public MenuAchievements AchievementsMenu { get { return Manager.AchievementsMenu; } }
+	public MenuPromotion PromotionMenu { get { return Manager.PromotionMenu; } }
+	public BarbarianInfoPanel EasterBunnyInfoMenu { get { return Manager.EasterBunnyInfoMenu; } }
 
 	public static Scene Build()
 	{
@@ -73,21 +74,14 @@ public class Scene
 		Add<InputManager>("InputManager");
 		FootballDaysData = Add<DayPromoData>("FootballDaysData");
 
-		MainMenu = BuildMainMenu();
-		CostumeMenu = BuildCostumeMenu();
-		MissionsMenu = BuildMissionsMenu();
-		AchievementsMenu = BuildAchievementsMenu();
-		PromotionMenu = BuildPromotionMenu();
-		EasterBunnyInfoMenu = Menu<BarbarianInfoPanel>("EasterBunnyInfoMenu");
+		Link(ref Manager.MainMenu, BuildMainMenu());
+		Link(ref Manager.CostumeMenu, BuildCostumeMenu());
+		Link(ref Manager.MissionsMenu, BuildMissionsMenu());
+		Link(ref Manager.AchievementsMenu, BuildAchievementsMenu());
+		Link(ref Manager.PromotionMenu, BuildPromotionMenu());
+		Link(ref Manager.EasterBunnyInfoMenu, Menu<BarbarianInfoPanel>("EasterBunnyInfoMenu"));
 		EasterBunnyInfoMenu.costumeName = "EasterBunny";
 		EasterBunnyInfoMenu.shouldShowBunnyInfo = true;
-
-		Link(ref Manager.MainMenu, MainMenu);
-		Link(ref Manager.CostumeMenu, CostumeMenu);
-		Link(ref Manager.MissionsMenu, MissionsMenu);
-		Link(ref Manager.AchievementsMenu, AchievementsMenu);
-		Link(ref Manager.PromotionMenu, PromotionMenu);
-		Link(ref Manager.EasterBunnyInfoMenu, EasterBunnyInfoMenu);
 		Link(ref Manager.FootballMenu, DayPromoMenu("FootballMenu", GranRunCharacters.CharacterNames.Footballer));
 		Link(ref Manager.LoveMenu, DayPromoMenu("LoveMenu", GranRunCharacters.CharacterNames.Cupid));
 		Link(ref Manager.EasterMenu, DayPromoMenu("EasterMenu", GranRunCharacters.CharacterNames.EasterBunny));
@@ -138,10 +132,9 @@ public class Scene
 	MenuCostume BuildCostumeMenu()
 	{
 		MenuCostume menu = Menu<MenuCostume>("CostumeMenu");
-		Characters = menu.Characters;
-		Characters.name = "Characters";
+		GranRunCharacters characters = menu.Characters;
 		Link(ref menu.dayPromoData, FootballDaysData);
-		Under(menu.PanelParent, menu.NameLabel, menu.DescLabel, menu.LeftArrowHandler, menu.RightArrowHandler, menu.PadlockSprite, menu.SelectionDotGrid, Characters);
+		Under(menu.PanelParent, menu.NameLabel, menu.DescLabel, menu.LeftArrowHandler, menu.RightArrowHandler, menu.PadlockSprite, menu.SelectionDotGrid, characters);
 		Under(menu.BottomButtonParent, menu.BackButtonHandler, menu.BuyButtonHandler, menu.MoreGamesHandler, menu.MoneyParent.transform, menu.ResourcesPackLabel);
 		Under(menu.BuyButtonHandler, menu.BuyButtonSprite, menu.ButtonLabel);
 		Under(menu.MoneyParent, menu.CoinLabel);

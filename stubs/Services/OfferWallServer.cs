@@ -25,8 +25,8 @@ public class OfferWallServer : IDisposable
 	static OfferWallServer s_Current;
 	static readonly byte[] s_Icon = BuildIcon();
 
-	// Offers and Requests are guarded by locking the lists themselves (callers may do the same);
-	// sessions and balances by m_Lock.
+	// Offers is guarded by locking the list itself (callers may do the same); sessions and
+	// balances by m_Lock.
 	readonly object m_Lock = new object();
 	readonly HttpListener m_Listener;
 	readonly Thread m_Thread;
@@ -40,7 +40,6 @@ public class OfferWallServer : IDisposable
 	public static OfferWallServer Current { get { return s_Current; } }
 	public string BaseUrl { get; }
 	public List<Offer> Offers { get; } = new List<Offer>();
-	public List<string> Requests { get; } = new List<string>();
 
 	OfferWallServer(HttpListener listener, int port)
 	{
@@ -165,7 +164,6 @@ public class OfferWallServer : IDisposable
 	{
 		HttpListenerRequest request = context.Request;
 		string path = request.Url.AbsolutePath;
-		lock (Requests) Requests.Add(request.HttpMethod + " " + path);
 
 		string body;
 		using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();

@@ -9,9 +9,8 @@ public static class Program
 {
 	public static void Main()
 	{
-		using (OfferWallServer server = OfferWallServer.Start())
+		using (StartOfferWallServer())
 		{
-			Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com=" + server.BaseUrl);
 			Driver driver = new Driver(Scene.Build());
 			Engine.Run(1f, Driver.FrameTime);
 			Console.Write(driver.ScreenText());
@@ -23,5 +22,13 @@ public static class Program
 				if (!running) break;
 			}
 		}
+	}
+
+	/// <summary>Starts the offer-wall server stand-in and sends the offer wall's requests to it.</summary>
+	public static OfferWallServer StartOfferWallServer()
+	{
+		OfferWallServer server = OfferWallServer.Start();
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com=" + server.BaseUrl);
+		return server;
 	}
 }

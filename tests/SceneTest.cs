@@ -12,7 +12,7 @@ using Xunit;
 public abstract class SceneTest : IDisposable
 {
 	/// <summary>The offer-wall server stand-in, which the offer wall's requests are sent to.</summary>
-	protected static readonly OfferWallServer Server = OfferWallServer.Start();
+	protected static readonly OfferWallServer Server = Program.StartOfferWallServer();
 
 	protected readonly string PrefsFolder = Path.Combine(Path.GetTempPath(), "menus-test-" + Guid.NewGuid().ToString("N"));
 	protected Driver Driver;
@@ -20,7 +20,6 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", PrefsFolder);
-		Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com=" + Server.BaseUrl);
 		AVMsgBox.Clear();
 		AVApplication.Touchscreen = true;
 		AVAndroidInterface.Online = true;

@@ -12,7 +12,12 @@ using Xunit;
 public abstract class SceneTest : IDisposable
 {
 	/// <summary>The offer-wall server stand-in, which the offer wall's requests are sent to.</summary>
-	protected static readonly OfferWallServer Server = Program.StartOfferWallServer();
+	protected static readonly OfferWallServer Server;
+
+	static SceneTest()
+	{
+		Server = Program.StartOfferWallServer();
+	}
 
 	protected readonly string PrefsFolder = Path.Combine(Path.GetTempPath(), "menus-test-" + Guid.NewGuid().ToString("N"));
 	protected Driver Driver;

@@ -85,12 +85,12 @@ public class Scene
 		Link(ref Manager.FootballMenu, DayPromoMenu("FootballMenu", GranRunCharacters.CharacterNames.Footballer));
 		Link(ref Manager.LoveMenu, DayPromoMenu("LoveMenu", GranRunCharacters.CharacterNames.Cupid));
 		Link(ref Manager.EasterMenu, DayPromoMenu("EasterMenu", GranRunCharacters.CharacterNames.EasterBunny));
-		Link(ref Manager.StoreMenu, Menu<IMenu>("StoreMenu"));
-		Link(ref Manager.OptionsMenu, Menu<IMenu>("OptionsMenu"));
-		Link(ref Manager.DailyTaskMenu, Menu<IMenu>("DailyTaskMenu"));
-		Link(ref Manager.Xmas12DaysMenu, Menu<IMenu>("Xmas12DaysMenu"));
-		Link(ref Manager.WhatsNewMenu, Menu<IMenu>("WhatsNewMenu"));
-		Link(ref Manager.MoreCoinsMenu, Menu<IMenu>("MoreCoinsMenu"));
+		Link(ref Manager.StoreMenu, Menu<MenuPanel>("StoreMenu"));
+		Link(ref Manager.OptionsMenu, Menu<MenuPanel>("OptionsMenu"));
+		Link(ref Manager.DailyTaskMenu, Menu<MenuPanel>("DailyTaskMenu"));
+		Link(ref Manager.Xmas12DaysMenu, Menu<MenuPanel>("Xmas12DaysMenu"));
+		Link(ref Manager.WhatsNewMenu, Menu<MenuPanel>("WhatsNewMenu"));
+		Link(ref Manager.MoreCoinsMenu, Menu<MenuPanel>("MoreCoinsMenu"));
 		Link(ref Manager.TempleRun, Add<csTempleRun>("TempleRun"));
 		Link(ref CostumeMenu.footballMenu, Manager.FootballMenu);
 		MysteryBoxMenu = BuildMysteryBoxMenu();

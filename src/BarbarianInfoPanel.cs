@@ -82,6 +82,10 @@ public class BarbarianInfoPanel : IMenu
     {
         ButtonLaterOnClick(sender, e);
     }  
+    public override void OnBackButtonPressed()
+    {
+        BackButtonOnClick(null, null);
+    }
     public override string ToString ()
     {
         return string.Format ( "Character Advertisement" ); 

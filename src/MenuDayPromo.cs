@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A 7-day promotion menu: completing its days earns Character.
 /// </summary>
-public class MenuDayPromo : IMenu
+public class MenuDayPromo : MenuPanel
 {
 	public GranRunCharacters.CharacterNames Character = GranRunCharacters.CharacterNames.Footballer;
 

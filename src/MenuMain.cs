@@ -76,6 +76,7 @@ public class MenuMain : IMenu
 		StoreButton.onTouchUpInside += StoreButtonOnClick;
 		ScreenButton.onTouchUpInside += ScreenOnClick;
 		LogoButtonHandler.onTouchUpInside += OnLogoClick;
+		Xmas12DaysButtonHandler.onTouchUpInside += Xmas12DaysButtonOnClick;
 		Cupid7DaysButtonHandler.onTouchUpInside += CupidButtonOnClick;
 		Easter7DaysButtonHandler.onTouchUpInside += EasterButtonOnClick;
 		Footballer7DaysButtonHandler.onTouchUpInside += FootballButtonOnClick;

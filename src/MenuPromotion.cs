@@ -177,6 +177,11 @@ public class MenuPromotion : IMenu
         ButtonLaterOnClick(sender, e);
     }
 
+    public override void OnBackButtonPressed()
+    {
+        BackButtonOnClick(null, null);
+    }
+
     #region Interface Functions
 
     public override string ToString()

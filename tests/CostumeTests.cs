@@ -71,7 +71,7 @@ public class CostumeTests : SceneTest
 	}
 
 	[Fact]
-	public void BuyingWithTooFewCoinsTakesNothing()
+	public void BuyingWithTooFewCoinsTakesNothingAndBackReturnsFromMoreCoins()
 	{
 		PlayerData.Coins = 1000;
 		PlayerData.SaveAll();
@@ -82,6 +82,7 @@ public class CostumeTests : SceneTest
 		Assert.Equal(1000, PlayerData.Coins);
 		Assert.True(Scene.Characters.IsCharacterLocked(Names.WonderGran));
 		Assert.Contains("menus: MoreCoinsMenu" + Environment.NewLine, screen);
+		Assert.Contains("menus: CostumeMenu" + Environment.NewLine, Run("key Escape"));
 	}
 
 	[Fact]

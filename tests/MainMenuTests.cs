@@ -80,6 +80,7 @@ public class MainMenuTests : SceneTest
 	[InlineData("DailyTaskButton", "DailyTaskMenu")]
 	[InlineData("MoreCoinsButton", "CostumeMenu")]
 	[InlineData("MissionsButton", "MissionsMenu")]
+	[InlineData("Xmas12DaysButtonHandler", "Xmas12DaysMenu")]
 	public void EachButtonSlidesTheMenuOutAndOpensItsMenu(string button, string menu)
 	{
 		Start();

@@ -43,7 +43,7 @@ public class PromotionTests : SceneTest
 	}
 
 	[Fact]
-	public void EquipAndLaterCloseThePopup()
+	public void EquipLaterAndBackCloseThePopup()
 	{
 		OpenPromotion(0);
 		Scene.Characters.UnlockSkinAndSelect(Names.Panda);
@@ -57,6 +57,9 @@ public class PromotionTests : SceneTest
 
 		Scene.Manager.DisplayPromotionMenu();
 		Assert.Contains("menus: MainMenu" + Environment.NewLine, Run("tap ButtonLater", "wait 1"));
+
+		Scene.Manager.DisplayPromotionMenu();
+		Assert.Contains("menus: MainMenu" + Environment.NewLine, Run("key Escape", "wait 1"));
 	}
 
 	[Theory]
@@ -88,13 +91,15 @@ public class PromotionTests : SceneTest
 		Assert.Equal(2, Scene.Manager.Menus.Length);
 	}
 
-	[Fact]
-	public void LaterClosesTheInfoPopup()
+	[Theory]
+	[InlineData("tap ButtonLater")]
+	[InlineData("key Escape")]
+	public void LaterAndBackCloseTheInfoPopup(string command)
 	{
 		Start();
 		Scene.Manager.DisplayEasterBunnyInfoMenu();
 
-		Assert.Contains("menus: MainMenu" + Environment.NewLine, Run("tap ButtonLater", "wait 1"));
+		Assert.Contains("menus: MainMenu" + Environment.NewLine, Run(command, "wait 1"));
 		Assert.Single(Scene.Manager.Menus);
 	}
 

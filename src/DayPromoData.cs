@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Progress of a 7-day promotion kept under PromoName: one day can be completed each calendar
@@ -19,7 +20,7 @@ public class DayPromoData : MonoBehaviour
 	{
 		PlayerData.SetIntSecure(PromoName + "DaysCompleted", Mathf.Min(NumberOfDays, m_NumberOfDaysCompleted));
 
-		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip(PromoName + "TimeStamp"), m_CurrentTimeStamp.ToString());
+		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip(PromoName + "TimeStamp"), m_CurrentTimeStamp.ToString(CultureInfo.InvariantCulture));
 
 		PlayerPrefs.Save();
 	}
@@ -32,7 +33,7 @@ public class DayPromoData : MonoBehaviour
 
 		if (dateString != string.Empty)
 		{
-			m_CurrentTimeStamp = DateTime.Parse(dateString);
+			m_CurrentTimeStamp = DateTime.Parse(dateString, CultureInfo.InvariantCulture);
 		}
 		else
 		{

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Progress of the 7-day 7 Days Easter promotion: one day can be completed each calendar date.
@@ -16,7 +17,7 @@ public class EasterBunnyDaysData
 	{
 		PlayerData.SetIntSecure("EasterBunnyDaysCompleted", Mathf.Min(NumberOfDays, m_NumberOfDaysCompleted));
 
-		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip("EasterBunnyTimeStamp"), m_CurrentTimeStamp.ToString());
+		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip("EasterBunnyTimeStamp"), m_CurrentTimeStamp.ToString(CultureInfo.InvariantCulture));
 
 		PlayerPrefs.Save();
 	}
@@ -29,7 +30,7 @@ public class EasterBunnyDaysData
 
 		if (dateString != string.Empty)
 		{
-			m_CurrentTimeStamp = DateTime.Parse(dateString);
+			m_CurrentTimeStamp = DateTime.Parse(dateString, CultureInfo.InvariantCulture);
 		}
 		else
 		{

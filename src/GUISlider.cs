@@ -21,7 +21,7 @@ public class GUISlider  {
 		
 		DrawingSettings.DetectDimensions();
 		
-		// Only y, width and height are scaled; x stays in target units.
+		// Only y, width and height are scaled; callers pass x already in screen units.
 		displayArea = new Rect( 
 			targetRect.x,
 			targetRect.y  * DrawingSettings.HeightMultiplier ,

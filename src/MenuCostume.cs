@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class MenuCostume : IMenu
@@ -224,7 +225,7 @@ public class MenuCostume : IMenu
 
 	public void SaveData(string cutOffName)
 	{
-		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip(cutOffName), m_CurrentTimeStamp.ToString());
+		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip(cutOffName), m_CurrentTimeStamp.ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 	}
 
@@ -238,7 +239,7 @@ public class MenuCostume : IMenu
 		string @string = PlayerPrefs.GetString(AVUtility.ScrambleStringFlip(cutOffName), string.Empty);
 		if (@string != string.Empty)
 		{
-			m_CurrentTimeStamp = DateTime.Parse(@string);
+			m_CurrentTimeStamp = DateTime.Parse(@string, CultureInfo.InvariantCulture);
 		}
 		else
 		{

@@ -286,17 +286,20 @@ public class MenuLevelEndOld : Menu
 		SpritePadlock.hidden 				= true;
 
 		// When the like state changes after OnCreate, the plain button is replaced with the
-		// "liked" artwork. The flag ensures this swap happens only once.
+		// "liked" artwork in its place in the Home, Facebook, Twitter, Game Center chain. The
+		// flag ensures this swap happens only once.
 		if (PlayerData.FacebookLiked == 1 && !m_HasUsedFacebook)
 		{
 			m_HasUsedFacebook = true;
 			ButtonFacebook.parentUIObject = null;
+			ButtonTwitter.parentUIObject = null;
 			ButtonFacebook.destroy();
 			ButtonFacebook		 = UIButton.create(MenuToolKit, "button-facebook-normal2.png", "button-facebook-press2.png", 0, 0);	
 			
 			ButtonFacebook.scale					= new Vector3(DrawingSettings.WidthMultiplier, DrawingSettings.WidthMultiplier, 1);
-			ButtonFacebook.parentUIObject			= ButtonGameCenter;
-			ButtonFacebook.positionFromLeft(1.1f);
+			ButtonFacebook.parentUIObject			= ButtonHome;
+			ButtonFacebook.positionFromTop(1.1f);
+			ButtonTwitter.parentUIObject		= ButtonFacebook;
 			MenuManager.Manager.UpdateFacebookPress();
 		}
 	
@@ -304,12 +307,14 @@ public class MenuLevelEndOld : Menu
 		{
 			m_HasUsedTwitter = true;
 			ButtonTwitter.parentUIObject = null;
+			ButtonGameCenter.parentUIObject = null;
 			ButtonTwitter.destroy();
 			ButtonTwitter		= UIButton.create(MenuToolKit, "button-twitter-normal.png", "button-twitter-press.png", 0, 0);	
 			
 			ButtonTwitter.scale				= new Vector3(DrawingSettings.WidthMultiplier, DrawingSettings.WidthMultiplier, 1);
-			ButtonTwitter.parentUIObject		= ButtonGameCenter;
-			ButtonTwitter.positionFromRight(1.1f);
+			ButtonTwitter.parentUIObject		= ButtonFacebook;
+			ButtonTwitter.positionFromTop(1.1f);
+			ButtonGameCenter.parentUIObject		= ButtonTwitter;
 			MenuManager.Manager.UpdateTwitterPress();
 		}
 	
@@ -429,8 +434,9 @@ public class MenuLevelEndOld : Menu
 	}
 
     /// <summary>
-    /// Rows are created lazily and reused on later calls, each chained beneath the one before. Rows
-    /// left over from an earlier, longer list keep their old text.
+    /// Rows are created lazily and reused on later calls, each chained beneath the one before. Hide
+    /// hides every row, and a row is shown again when it is filled, so rows left over from an
+    /// earlier, longer list stay hidden.
     /// </summary>
     private void AddFriendToScoreBoard(AVFacebookFriend friend, int position)
     {
@@ -453,6 +459,7 @@ public class MenuLevelEndOld : Menu
         // Rank comes from the position in the full sorted list, not from the row number, although
         // the two match given the rules above.
         m_FriendsTexts[m_FriendsAddedToBoard].text = "" + (position + 1) + ". " + friend.Name + " - " + friend.Score;
+        m_FriendsTexts[m_FriendsAddedToBoard].hidden = false;
         m_FriendsAddedToBoard++;
     }
 
@@ -509,6 +516,11 @@ public class MenuLevelEndOld : Menu
         foreach (UISprite sprite in SelectionDots)
         {
             sprite.hidden = true;
+        }
+
+        foreach (UITextInstance friendName in m_FriendsTexts)
+        {
+            friendName.hidden = true;
         }
 
 		base.Hide();
@@ -1135,6 +1147,14 @@ public class MenuLevelEndOld : Menu
 			t += Time.deltaTime * timeScale;
 			yield return new WaitForEndOfFrame();
 		}
+
+		// The tints follow the step: the costume now centred is drawn at full brightness and the
+		// one that left the centre takes the tint of the side it moved to.
+		SkinnedMeshRenderer rendCentred = left ? rendC : rendA;
+		if(rendCentred != null)
+			rendCentred.material.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+		if(rendB != null)
+			rendB.material.color = left ? new Color(0.2f, 0.2f, 0.2f, 1.0f) : new Color(0.1f, 0.1f, 0.1f, 1.0f);
 
 		moving--;
 	}

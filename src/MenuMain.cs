@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Main menu. Buttons slide in on Show and out before any navigation. While the slide-out runs,
@@ -37,11 +38,11 @@ public class MenuMain : IMenu
 
 	/// <summary>
 	/// Stores the current local time under the scrambled form of the key. Both this and LoadData
-	/// use the current culture's date format.
+	/// use the invariant culture's date format, so a change of the device's region keeps it readable.
 	/// </summary>
 	public void SaveData(string cutOffTime)
 	{
-		string dataToSave = DateTime.Now.ToString();
+		string dataToSave = DateTime.Now.ToString(CultureInfo.InvariantCulture);
 		
 		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip(cutOffTime), dataToSave);
 		PlayerPrefs.Save();			
@@ -56,7 +57,7 @@ public class MenuMain : IMenu
 		string loadedString = PlayerPrefs.GetString(AVUtility.ScrambleStringFlip(cutOffTime), string.Empty);
 		if(loadedString != string.Empty)
 		{
-			m_CurrentTimeStamp = DateTime.Parse(loadedString);
+			m_CurrentTimeStamp = DateTime.Parse(loadedString, CultureInfo.InvariantCulture);
 		}
 		else
 		{

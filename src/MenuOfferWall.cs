@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class MenuOfferWall : IMenu
@@ -114,7 +115,7 @@ public class MenuOfferWall : IMenu
         bool hasCooledOff = true;
         if (dTime != null && dTime.Length > 0)
         {
-            DateTime previousTime = DateTime.Parse(dTime);
+            DateTime previousTime = DateTime.Parse(dTime, CultureInfo.InvariantCulture);
             if ((DateTime.Now - previousTime).TotalHours < TweetResetTimeInHours)
             {
                 hasCooledOff = false;
@@ -166,7 +167,7 @@ public class MenuOfferWall : IMenu
                             CompleteReward(offerBtn);
                             hasGivenTwitter = true;
                         }
-                        PlayerData.TwitterTweetTime = DateTime.Now.ToString();
+                        PlayerData.TwitterTweetTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);
                         PlayerPrefs.SetInt(TwitterTweetRewardToCollectKey, 0);
                         PlayerPrefs.Save();
                     }))
@@ -180,7 +181,7 @@ public class MenuOfferWall : IMenu
                                 CompleteReward(offerBtn);
                                 hasGivenTwitter = true;
                             }
-                            PlayerData.TwitterTweetTime = DateTime.Now.ToString();
+                            PlayerData.TwitterTweetTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);
                             PlayerPrefs.SetInt(TwitterTweetRewardToCollectKey, 0);
                             PlayerPrefs.Save();
                         };
@@ -361,7 +362,7 @@ public class MenuOfferWall : IMenu
 
     void CompleteReward(OfferWallSlot RewardButton)
     {
-        if (RewardButton.gameObject == null) return;
+        if (RewardButton == null) return;
 
         if (RewardButton.RewardType == OfferWallSlot.eRewardType.Coins)
         {

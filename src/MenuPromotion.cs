@@ -125,7 +125,7 @@ public class MenuPromotion : IMenu
             }
             else
             {
-                Application.OpenURL("market://details?id=" + houseAdMenu.url);
+                Application.OpenURL("market://details?id=" + houseAdMenu.appPromoPackage);
             }
 
             NMenuManager.Manager.PopMenu();

@@ -57,8 +57,8 @@ public class MenuScreenMain : MenuScreen {
 		//draw the logo in the center of the top screen
 		GUI.DrawTexture(new Rect(Screen.width/2 - tex_Logo.width/2, 0, tex_Logo.width, tex_Logo.height), tex_Logo);
 		
-		// Unscaled y positions; ButtonPressed scales them, but the scaled m_ButtonHeight step is
-		// scaled again. With multiplier 1 the second button sits at 265 + 124 = 389.
+		// Unscaled y positions, which ButtonPressed scales; the step takes the scaled m_ButtonHeight
+		// back to unscaled units first. With multiplier 1 the second button sits at 265 + 124 = 389.
 		float tempPosY = 265;
 		float spacing = 2;
 		
@@ -68,17 +68,17 @@ public class MenuScreenMain : MenuScreen {
 			// Runs on the frame the button is released, as GUI.Button reports a click only then.
 			TempleRunObject.StartNewGame();
 		}
-		if(ButtonPressed(tempPosY + (m_ButtonHeight+spacing)*1,style_StatsButton))
+		if(ButtonPressed(tempPosY + (m_ButtonHeight/DrawingSettings.HeightMultiplier+spacing)*1,style_StatsButton))
 		{
 				
 		}
-		if(ButtonPressed(tempPosY + (m_ButtonHeight+spacing)*2,style_OptionsButton))
+		if(ButtonPressed(tempPosY + (m_ButtonHeight/DrawingSettings.HeightMultiplier+spacing)*2,style_OptionsButton))
 		{
 		}
-		if(ButtonPressed(tempPosY + (m_ButtonHeight+spacing)*3,style_StoreButton))
+		if(ButtonPressed(tempPosY + (m_ButtonHeight/DrawingSettings.HeightMultiplier+spacing)*3,style_StoreButton))
 		{
 		}
-		if(ButtonPressed(tempPosY + (m_ButtonHeight+spacing)*4,style_MoreCoinsButton))
+		if(ButtonPressed(tempPosY + (m_ButtonHeight/DrawingSettings.HeightMultiplier+spacing)*4,style_MoreCoinsButton))
 		{
 		}
 		

@@ -314,6 +314,8 @@ public class MenuStats: Menu
 
         ButtonBack.destroy();
         ButtonBack = null;
+
+        ShadowBack.destroy();
     }
     
     /// <summary>

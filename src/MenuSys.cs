@@ -118,6 +118,8 @@ public class MenuSys : MenuSysData
 	void Start()
 	{
 		DrawingSettings.DetectDimensions();
+		// The engine allows no Screen access in a field initializer, so the speed is set here.
+		m_BackBarSpeed = Screen.height*3;
 	
 		GameData.LoadSavedData();
 		AchievementData.LoadAchievements();

@@ -218,7 +218,7 @@ public class MenuSysData : MonoBehaviour
 	public bool m_FacebookPopupOpen;
 	
 	//Stopwatches et al
-	protected float m_BackBarSpeed = Screen.height*3;
+	protected float m_BackBarSpeed;
 	
 	//Scroll Buttons
 	protected GUITouchScrollButton StoreButtonTimeSlow;

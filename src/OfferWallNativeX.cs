@@ -74,10 +74,10 @@ public class OfferWallNativeX : MonoBehaviour
 	// Invoke functions
 	public virtual void CheckForAvailableCurrency ()
 	{
-		// With no valid session this only starts a session; getCurrencyOnSessionOpen is not set
-		// here, so the currency check does not run after the session opens.
+		// With no valid session this starts a session, and the currency check runs once it opens.
 		if (!sessionValid)
 		{
+			getCurrencyOnSessionOpen = true;
 			if (!isAlreadyCreatingSession)
 				StartCoroutine(CreateSession());
 		}
@@ -145,12 +145,15 @@ public class OfferWallNativeX : MonoBehaviour
 
 	private void ReceivedSessionId (string seshId)
 	{  
-		// On failure isAlreadyCreatingSession stays true, so CheckForAvailableCurrency and
-		// GetFeaturedReward will not start another session. Only the 180-second refresh or a
-		// resume without a valid session calls CreateNativeXSession again.
+		// On failure the creation flag, and the loading flag of a featured fetch waiting for this
+		// session, are cleared, so CheckForAvailableCurrency and GetFeaturedReward can start
+		// another session.
 		if (string.IsNullOrEmpty(seshId))
 		{
 			Debug.Log("NativeX Session failed.");
+			isAlreadyCreatingSession = false;
+			if (getFeatureOnNewSession)
+				isAlreadyLoadingOffer = false;
 			return;
 		}
 
@@ -300,8 +303,6 @@ public class OfferWallNativeX : MonoBehaviour
 			offer.PublisherPayoutAmount = offerFull["PublisherPayoutAmount"].AsInt;
 			offer.SaveOfferClickUrl = offerFull["SaveOfferClickUrl"];
 			
-			// Only UnityException is caught, so a missing or wrongly typed field that throws a
-			// different exception escapes and leaves isAlreadyLoadingOffer set.
 			var offerCurrencies = (SimpleJSON.JSONArray)offerFull["Currencies"];
 			
 			for (int i=0; i < offerCurrencies.Count; i++)
@@ -328,7 +329,7 @@ public class OfferWallNativeX : MonoBehaviour
 
 			StartCoroutine(LoadTextureForSlot(offer));
 		}
-		catch (UnityException)
+		catch (Exception)
 		{
 			Debug.Log("failed parsing data: " + offerData);
 			isAlreadyLoadingOffer = false;
@@ -351,7 +352,7 @@ public class OfferWallNativeX : MonoBehaviour
 			float dblAmount = 0.0f;
 			try
 			{
-				dblAmount = float.Parse(split[0]);
+				dblAmount = float.Parse(split[0], System.Globalization.CultureInfo.InvariantCulture);
 
 				// The fractional part is truncated, so "12.9" awards 12.
 				amount = (int)dblAmount;
@@ -447,7 +448,7 @@ public class OfferWallNativeX : MonoBehaviour
 
 			isAlreadyCompletingOffer = false;
 		}
-		catch (UnityException)
+		catch (Exception)
 		{
 			Debug.Log("failed parsing data: " + offerData);
 			isAlreadyCompletingOffer = false;

@@ -54,10 +54,11 @@ public class SmartTexture2D
         if (textureData == null)
         {
             textureData = Resources.Load(m_TexturePath, typeof(Texture2D)) as Texture2D;
+            SizeMultiplier = 1.0f;
         }
         else
         {
-            // Only set when the "-sd" texture loaded; a later full-resolution reload keeps 2.0.
+            // The "-sd" texture is drawn at twice its size; a full-resolution reload sets 1.0 again.
             SizeMultiplier = 2.0f;
         }
 

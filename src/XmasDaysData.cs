@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 
 
@@ -21,7 +22,7 @@ public class XmasDaysData
 		// Capped at 12 when saved, so a larger in-memory count never persists.
 		PlayerData.SetIntSecure("XmasDaysCompleted",Mathf.Min(12,m_NumberOfDaysCompleted));
 		
-		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip("XmasTimeStamp"),m_CurrentTimeStamp.ToString());
+		PlayerPrefs.SetString(AVUtility.ScrambleStringFlip("XmasTimeStamp"),m_CurrentTimeStamp.ToString(CultureInfo.InvariantCulture));
 		
 		PlayerPrefs.Save();
 	}
@@ -34,7 +35,7 @@ public class XmasDaysData
 		
 		if(dateString!=string.Empty)
 		{ 
-			m_CurrentTimeStamp = DateTime.Parse(dateString);
+			m_CurrentTimeStamp = DateTime.Parse(dateString, CultureInfo.InvariantCulture);
 		}
 		else
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using Names = GranRunCharacters.CharacterNames;
@@ -104,6 +105,7 @@ public class CostumeTests : SceneTest
 	[InlineData(Names.EasterBunny, "EASTER")]
 	public void SeasonalCostumesCanNoLongerBeEarned(Names costume, string season)
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
 		Start();
 
 		string screen = Open(costume);
@@ -111,6 +113,12 @@ public class CostumeTests : SceneTest
 		Assert.Contains("COME BACK NEXT " + season, screen);
 		Assert.Contains("box: Special Costume: This costume is no longer available to earn!", Run("tap BuyButtonHandler"));
 		Assert.True(Scene.Characters.IsCharacterLocked(costume));
+
+		// After the device's region changes, the date stored by the first try still reads.
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Start();
+		Open(costume);
+		Assert.Contains("box: Special Costume: This costume is no longer available to earn!", Run("answer YES", "tap BuyButtonHandler"));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,7 +50,7 @@ public class OfferWallTests : SceneTest
 	[InlineData(1, null)]
 	public void OpeningListsTheOffers(int hoursSinceTweet, string share)
 	{
-		PlayerData.TwitterTweetTime = DateTime.Now.AddHours(-hoursSinceTweet).ToString();
+		PlayerData.TwitterTweetTime = DateTime.Now.AddHours(-hoursSinceTweet).ToString(CultureInfo.InvariantCulture);
 		PlayerPrefs.SetInt("harwpkhttp://ads.example/2", 1);
 		PlayerData.SaveAll();
 		HouseAd(1, "Ad One#Get it#200#http://ads.example/1");
@@ -76,6 +77,7 @@ public class OfferWallTests : SceneTest
 	[Fact]
 	public void TakingASocialOrHouseAdOfferPaysItOnce()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
 		HouseAd(1, "Ad One#Get it#200#http://ads.example/1");
 		Open();
 
@@ -91,17 +93,32 @@ public class OfferWallTests : SceneTest
 		Assert.Equal(1200, GameData.CoinsToSpend);
 		Assert.Contains("http://ads.example/1", Application.OpenedURLs);
 		Assert.DoesNotContain(Tiles(), t => t.StartsWith("Like us") || t.StartsWith("Get it"));
+		Run("answer YES", "tap " + Tile("Share!"));
 
+		// The tweet's time, saved before the device's region changed, still keeps Share off the wall.
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		Application.Quit();
 		Open();
-		Assert.DoesNotContain(Tiles(), t => t.StartsWith("Like us") || t.StartsWith("Get it"));
-		Assert.Equal(1200, PlayerData.Coins);
+		Assert.DoesNotContain(Tiles(), t => t.StartsWith("Like us") || t.StartsWith("Get it") || t.StartsWith("Share"));
+		Assert.Equal(1700, PlayerData.Coins);
 	}
 
 	[Fact]
 	public void TheFeaturedOfferOpensItsAddressAndItsBalanceIsPaidOnceOnReturn()
 	{
 		Open();
+		// A click answer without its Messages and Log (here the featured offer's) opens nothing
+		// and leaves the offer to be clicked again.
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com/PublicServices/AfppApiRestV1.svc/Device/Offer/Click/Put=" + Server.BaseUrl + "/PublicServices/AfppApiRestV1.svc/Offer/Featured/Get");
+		try
+		{
+			Run("tap " + Tile("Install and open the game"), "wait 2");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com=" + Server.BaseUrl);
+		}
+		Assert.Empty(Application.OpenedURLs);
 		Run("tap " + Tile("Install and open the game"), "wait 2");
 		Assert.Equal(new[] { Redirect }, Application.OpenedURLs);
 		Assert.Equal(0, PlayerData.Coins);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using Names = GranRunCharacters.CharacterNames;
@@ -120,6 +121,8 @@ public class PromotionTests : SceneTest
 	[Fact]
 	public void ADayIsCompletedOnceADateAndAPurchaseCompletesThemAll()
 	{
+		// The device's region changes between the two sessions; the saved dates still read.
+		CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
 		Start();
 		CupidDaysData.LoadData();
 		Assert.True(CupidDaysData.CheckNumberOfDaysCompleted());
@@ -132,6 +135,7 @@ public class PromotionTests : SceneTest
 		XmasDaysData.PurchaseMade();
 		XmasDaysData.SaveData();
 
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		Start();
 		CupidDaysData.LoadData();
 		Assert.Equal(1, CupidDaysData.NumberDaysCompleted);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,7 @@ public abstract class SceneTest : IDisposable
 	}
 
 	protected readonly string PrefsFolder = Path.Combine(Path.GetTempPath(), "menus-test-" + Guid.NewGuid().ToString("N"));
+	readonly CultureInfo m_Culture = CultureInfo.CurrentCulture;
 	protected Driver Driver;
 
 	protected SceneTest()
@@ -59,6 +61,7 @@ public abstract class SceneTest : IDisposable
 
 	public void Dispose()
 	{
+		CultureInfo.CurrentCulture = m_Culture;
 		Engine.Reset();
 		if (Directory.Exists(PrefsFolder)) Directory.Delete(PrefsFolder, true);
 	}

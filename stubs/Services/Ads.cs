@@ -66,11 +66,10 @@ public static class AVHouseAdInterface
 	}
 }
 
-/// <summary>The promotion's house ad: the partner app's package and its store id.</summary>
+/// <summary>The promotion's house ad: the partner app's package.</summary>
 public class DynamicAds : MonoBehaviour
 {
 	public string appPromoPackage = "com.example.partner";
-	public string url = "com.example.partner";
 
 	public void Start()
 	{

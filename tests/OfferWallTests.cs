@@ -109,6 +109,7 @@ public class OfferWallTests : SceneTest
 		Open();
 		// A click answer without its Messages and Log (here the featured offer's) opens nothing
 		// and leaves the offer to be clicked again.
+		string redirect = Environment.GetEnvironmentVariable("WWW_REDIRECT");
 		Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com/PublicServices/AfppApiRestV1.svc/Device/Offer/Click/Put=" + Server.BaseUrl + "/PublicServices/AfppApiRestV1.svc/Offer/Featured/Get");
 		try
 		{
@@ -116,7 +117,7 @@ public class OfferWallTests : SceneTest
 		}
 		finally
 		{
-			Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://api.w3i.com=" + Server.BaseUrl);
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", redirect);
 		}
 		Assert.Empty(Application.OpenedURLs);
 		Run("tap " + Tile("Install and open the game"), "wait 2");
